@@ -1,0 +1,12 @@
+using UnityEngine;
+using System;
+
+
+/// <summary>
+/// Marker attribute whose PropertyWidth defaults to 600.
+/// </summary>
+[Serializable]
+public class MinMaxCustomSlider : PropertyAttribute
+{
+	public float PropertyWidth = 600f;
+}

@@ -10,17 +10,12 @@ namespace Assets.TestInterfaces.Scripts
 	{
 		private bool isAdsDisabled;
 
-		private void Start()
-		{
-			// Read only once at Start, so later changes to the pref are not picked up here.
-			isAdsDisabled = PlayerPrefs.GetInt("IsAdsDisabled", 0) == 1;
-		}
-
 		public void CallAdsShow()
 		{
 			// The ad timer resets even when ads are disabled or none is ready.
 			PlayerPrefs.SetFloat("timePlayedAds", 0);
 
+			isAdsDisabled = PlayerPrefs.GetInt("IsAdsDisabled", 0) == 1;
 			if (isAdsDisabled)
 			{
 				return;

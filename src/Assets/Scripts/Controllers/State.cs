@@ -1,0 +1,10 @@
+namespace Assets.Scripts.Controllers
+{
+    public enum State
+    {
+        Run,
+        Fall,
+        Lie,
+        GameOver
+    }
+}

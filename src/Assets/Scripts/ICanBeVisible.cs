@@ -1,0 +1,7 @@
+namespace Assets.Scripts
+{
+    public interface ICanBeVisible
+    {
+        bool IsVisible();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Assets.Scripts
+{
+    public enum MonsterState
+    {
+        Await,
+        Active,
+        ActiveAndAttack
+    }
+}

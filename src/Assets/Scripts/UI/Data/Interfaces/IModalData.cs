@@ -1,0 +1,6 @@
+namespace Assets.Scripts.UI.Data.Interfaces
+{
+    public interface IModalData
+    {
+    }
+}

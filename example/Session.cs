@@ -58,7 +58,7 @@ public static class Session
                 Frame();
                 heldX = null;
                 break;
-            case "tap" when words.Length == 2 || words.Length == 3:
+            case "tap" when words.Length == 2 || words.Length == 3 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out _):
                 var x = float.Parse(words[1], CultureInfo.InvariantCulture);
                 for (int i = 0; i < (words.Length == 3 ? number : 1); i++)
                 {

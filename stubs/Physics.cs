@@ -104,11 +104,11 @@ namespace UnityEngine
             foreach (var a in active.Where(c => c.GetComponent<Rigidbody>() != null))
             {
                 done.Add(a);
+                a.Box(out var aMin, out var aMax);
                 foreach (var b in active)
                 {
                     if (done.Contains(b) || a.gameObject == b.gameObject || !a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy)
                         continue;
-                    a.Box(out var aMin, out var aMax);
                     b.Box(out var bMin, out var bMax);
                     if (!(aMin.x < bMax.x && bMin.x < aMax.x && aMin.y < bMax.y && bMin.y < aMax.y && aMin.z < bMax.z && bMin.z < aMax.z))
                         continue;

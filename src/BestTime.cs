@@ -16,7 +16,7 @@ public class BestTime : MonoBehaviour
 			minutes = PlayerPrefs.GetInt("minutes");
 			seconds = PlayerPrefs.GetFloat("seconds");
 			label.text = "Best time";
-			GetComponent<Text>().text = string.Format("{0}:{1:0.0}", minutes, seconds);
+			GetComponent<Text>().text = string.Format("{0}:{1:00.0}", minutes, seconds);
 		}
 	}
 }

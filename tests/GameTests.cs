@@ -210,7 +210,7 @@ public class GameTests
         Assert.Equal("RateScene", SceneManager.GetActiveScene().name);
         Run("click NoButton");
         Assert.Equal("Best time", GameObject.Find("BestTimeLabel").GetComponent<Text>().text);
-        Assert.StartsWith("0:4.", GameObject.Find("BestTime").GetComponent<Text>().text);
+        Assert.StartsWith("0:04.", GameObject.Find("BestTime").GetComponent<Text>().text);
 
         Run("click PlayButton");
         player = Find<PlayerController>();
@@ -218,7 +218,7 @@ public class GameTests
         player.Damage(player.gameObject);
         Run("wait " + (Manager.GameOverDelay + 1));
         Run("click NoButton");
-        Assert.StartsWith("0:4.", GameObject.Find("BestTime").GetComponent<Text>().text);
+        Assert.StartsWith("0:04.", GameObject.Find("BestTime").GetComponent<Text>().text);
     }
 
     [Theory]

@@ -49,9 +49,9 @@ namespace Assets.Scripts
 
             // With amount 10 and minDistance 10, x and z run from -50 to 40, each jittered by up
             // to ±5.
-            for (int x = -(amount / 2) * minDistance; x < (amount / 2) * minDistance; x += (minDistance))
+            for (int x = -(amount / 2) * minDistance; x < amount * minDistance / 2; x += (minDistance))
             {
-                for (int z = -(amount / 2) * minDistance; z < (amount / 2) * minDistance; z += (minDistance))
+                for (int z = -(amount / 2) * minDistance; z < amount * minDistance / 2; z += (minDistance))
                 {
                     var newCeil = GetNextCeil();
 

@@ -19,11 +19,11 @@ namespace Assets.Scripts
 
         void OnGUI()
         {
-            if (Time.time > last_show)
+            if (Time.realtimeSinceStartup > last_show)
             {
                 fps_str = "FPS: " + f_Fps;
                 // The label text is rebuilt at most every 0.2 seconds to keep it readable.
-                last_show = Time.time + 0.2f;
+                last_show = Time.realtimeSinceStartup + 0.2f;
             }
             GUI.Label(new Rect(0, 100, 200, 200), fps_str);
         }

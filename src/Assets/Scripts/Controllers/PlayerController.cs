@@ -89,12 +89,12 @@ namespace Assets.Scripts.Controllers
             }
             else if (other.CompareTag("bonus"))
             {
-                Bonus id = other.GetComponent<Bonus>();
+                Bonus bonus = other.GetComponent<Bonus>();
                 // Deactivated at once so OnTriggerStay cannot apply the same bonus again on the
                 // next physics step.
                 other.gameObject.SetActive(false);
 
-                switch (id.Type)
+                switch (bonus.Type)
                 {
                     case BonusType.Armor:
                         GameManager.Instance.HasArmor = Armor = true;

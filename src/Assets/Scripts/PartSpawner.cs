@@ -86,7 +86,7 @@ namespace Assets.Scripts
                     if (GameManager.Instance.DifficultyLevels[i].startTime <= GameManager.Instance.TimeInGame)
                         if (GameManager.Instance.DifficultyLevels[i].endTime > GameManager.Instance.TimeInGame || GameManager.Instance.DifficultyLevels[i].endTime == 0)
                         {
-                            GameManager.Instance.CurrentDifficulty = (int)i;
+                            GameManager.Instance.CurrentDifficulty = i;
                         }
 
 

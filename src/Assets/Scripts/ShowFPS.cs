@@ -37,8 +37,7 @@ namespace Assets.Scripts
             if (dltTime > INTERVAL)
             {
                 // Average over the last interval, e.g. 75 frames in 1.25 s gives 60.
-                float fps = (float)Frames / (float)dltTime;
-                f_Fps = fps;
+                f_Fps = Frames / dltTime;
                 oldTime = Time.realtimeSinceStartup;
                 Frames = 0;
             }

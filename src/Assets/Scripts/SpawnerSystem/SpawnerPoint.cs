@@ -18,7 +18,7 @@ namespace Assets.Scripts.SpawnerSystem
             get
             {
                 // Uses Unity's object truth test, so a destroyed object counts as empty.
-                return (bool)CurrentObjectInside;
+                return CurrentObjectInside;
             }
         }
 

@@ -22,7 +22,7 @@ namespace Assets.Scripts
         /// <summary>
         /// The grid must stay 3 wide because SpawnX and SpawnZ only ever recycle index 0 or 2.
         /// </summary>
-        private int _initial_raws = 3;
+        private int _initial_rows = 3;
         private int _initial_col = 3;
         [HideInInspector]
         public int _distance_step = 50;
@@ -52,13 +52,13 @@ namespace Assets.Scripts
                 return;
             }
 
-            for (int i = 0; i < _initial_raws; i++)
+            for (int i = 0; i < _initial_rows; i++)
             {
                 var list = new List<Part>();
                 for (int j = 0; j < _initial_col; j++)
                 {
                     // Centres the grid on the origin: with 3 rows and step 50, x runs -50, 0, 50.
-                    var part_coord_x = (-((_initial_raws - 1) * _distance_step) / 2) + _distance_step * i;
+                    var part_coord_x = (-((_initial_rows - 1) * _distance_step) / 2) + _distance_step * i;
                     var part_coord_z = (-((_initial_col - 1) * _distance_step) / 2) + _distance_step * j;
                     var new_part = Instantiate(PartPrefab, PartPrefab.transform.parent);
                     new_part.transform.position = new Vector3(part_coord_x, 0, part_coord_z);
@@ -157,12 +157,12 @@ namespace Assets.Scripts
             // recycles column 2 and puts it first, keeping each row sorted by z.
             var index = dif.z > 0 ? 0 : 2;
             var new_list = new List<Part>();
-            foreach (var raw in partsPool)
+            foreach (var row in partsPool)
             {
-                raw[index].transform.position = new Vector3(raw[index].transform.position.x, 0, _latest_coords.z
+                row[index].transform.position = new Vector3(row[index].transform.position.x, 0, _latest_coords.z
                     + _distance_step * Mathf.Sign(dif.z) * (_initial_col - 1));
-                raw[index].Randomize(GameManager.Instance.DifficultyLevels[GameManager.Instance.CurrentDifficulty].MinStepBetweenCeil);
-                new_list.Add(raw[index]);
+                row[index].Randomize(GameManager.Instance.DifficultyLevels[GameManager.Instance.CurrentDifficulty].MinStepBetweenCeil);
+                new_list.Add(row[index]);
             }
             for (int k = 0; k < partsPool.Count; k++)
             {
@@ -188,7 +188,7 @@ namespace Assets.Scripts
             for (int i = 0; i < partsPool[index].Count; i++)
             {
                 partsPool[index][i].transform.position = new Vector3(_latest_coords.x
-                    + _distance_step * Mathf.Sign(dif.x) * (_initial_raws - 1), 0, partsPool[index][i].transform.position.z);
+                    + _distance_step * Mathf.Sign(dif.x) * (_initial_rows - 1), 0, partsPool[index][i].transform.position.z);
                 partsPool[index][i].Randomize(GameManager.Instance.DifficultyLevels[GameManager.Instance.CurrentDifficulty].MinStepBetweenCeil);
                 new_list.Add(partsPool[index][i]);
             }
